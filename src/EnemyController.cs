@@ -67,7 +67,7 @@ public class EnemyController : Entity
     // Start is called before the first frame update
     void Start()
     {
-        GetComponentInChildren<EnemySwordScript>();
+        GetComponentInChildren<EnemySwordScript>().swordDamage = damage;
     }
 
     // Update is called once per frame

@@ -15,6 +15,7 @@ public class HabilityAttackScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        manaBar.SetMaxMana(maxMana);
     }
 
     // Update is called once per frame

@@ -20,7 +20,7 @@ public class PlayerController : Entity
     // Start is called before the first frame update
     void Start()
     {
-        
+        healthBar.SetMaxHealth(health);
     }
 
     // Update is called once per frame

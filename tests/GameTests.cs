@@ -55,6 +55,15 @@ public class GameTests
     }
 
     [Fact]
+    public void BarsStartFull()
+    {
+        Play("click EscenaJuego", "");
+        var health = Get<HealthBar>("HealthBar").slider;
+        var mana = Get<ManaBar>("ManaBar").slider;
+        Assert.Equal((100f, 100f, 100f, 100f), (health.maxValue, health.value, mana.maxValue, mana.value));
+    }
+
+    [Fact]
     public void ClickAttacksWithItsSound()
     {
         Play("click EscenaJuego", "Mouse0");
@@ -87,6 +96,7 @@ public class GameTests
         Play("click EscenaJuego", "10 W", "Mouse1");
         Assert.True(Shows("Player: trigger Hability") && Shows("Spell(Clone): instantiated"));
         Assert.Equal(75, Get<HabilityAttackScript>("Player").currentMana);
+        Assert.Equal(75, Get<ManaBar>("ManaBar").slider.value);
         var boss = Position("Boss");
         Play("170");
         Assert.Equal(300, Get<EnemyBoss>("Boss").health);
@@ -155,6 +165,15 @@ public class GameTests
         trace.GetStringBuilder().Clear();
         Play("100");
         Assert.Equal(4, Count("Boss: trigger Attack"));
+    }
+
+    [Fact]
+    public void BossSwordHitTakesItsDamageOffThePlayerAndTheBar()
+    {
+        Play("click EscenaJuego", "60 W", "400");
+        Assert.True(Shows("Player: trigger Hit"));
+        Assert.Equal(80, Get<PlayerController>("Player").health);
+        Assert.Equal(80, Get<HealthBar>("HealthBar").slider.value);
     }
 
     [Fact]
