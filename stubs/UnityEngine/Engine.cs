@@ -50,7 +50,7 @@ public static class Engine
     {
         foreach (var behaviour in All<Behaviour>())
         {
-            if (behaviour.enabled && behaviour.gameObject.activeSelf && !behaviour.destroyed)
+            if (behaviour.enabled && behaviour.gameObject.activeSelf)
             {
                 Send(behaviour, message);
             }
