@@ -46,13 +46,14 @@ public static class Game
         }
         if (first == "click")
         {
+            var menu = Find<MainMenu>();
             var button = typeof(MainMenu).GetMethod(argument);
-            if (Find<MainMenu>() == null || button == null)
+            if (menu == null || button == null)
             {
                 Engine.Out.WriteLine($"No button {argument} here.");
                 return;
             }
-            button.Invoke(Find<MainMenu>(), null);
+            button.Invoke(menu, null);
         }
         if (first == "volume")
         {
