@@ -98,6 +98,8 @@ public class EnemyController : Entity
     void ExecutePursuit()
     {
         Collider enemySword = sword.GetComponent<Collider>();
+        // The animator enters Attack only after the frame its trigger is set, so the sword follows its state here.
+        enemySword.enabled = enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Attack");
         Vector3 sqrDistance;
 
         // This is the full offset, not a squared distance; its magnitude is the real distance.
@@ -130,8 +132,8 @@ public class EnemyController : Entity
     {
         Collider enemySword = sword.GetComponent<Collider>();
         enemyAnim.SetTrigger("Attack");
-        // The sword collider is on only while the animator is already in the Attack state when
-        // this runs.
+        // The state here is still the one before this trigger; ExecutePursuit turns the sword on
+        // once the animator is in Attack.
         if (enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Attack"))
         {
             enemySword.enabled = true;
@@ -140,7 +142,6 @@ public class EnemyController : Entity
         {
             enemySword.enabled = false;
         }
-        // The cooldown starts even when the collider stayed off.
         nextAttackTime = Time.time + 1f / attackRate;
     }
     void DisableCollider()

@@ -31,8 +31,8 @@ public class WinCondition : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // Entering the trigger shows the win text only if the boss is already dead.
-        if(enemyBoss.health <= 0)
+        // The player entering the trigger shows the win text only if the boss is already dead.
+        if(other.tag == "Player" && enemyBoss.health <= 0)
         {
             textWin.SetActive(true);
         }

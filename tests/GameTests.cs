@@ -170,7 +170,13 @@ public class GameTests
     [Fact]
     public void BossSwordHitTakesItsDamageOffThePlayerAndTheBar()
     {
-        Play("click EscenaJuego", "60 W", "400");
+        Play("click EscenaJuego", "60 W");
+        trace.GetStringBuilder().Clear();
+        for (var i = 0; i < 400 && !Shows("Boss: trigger Attack"); i++)
+        {
+            Play("");
+        }
+        Play("3");
         Assert.True(Shows("Player: trigger Hit"));
         Assert.Equal(80, Get<PlayerController>("Player").health);
         Assert.Equal(80, Get<HealthBar>("HealthBar").slider.value);
