@@ -100,17 +100,16 @@ public class EnemyController : Entity
         Collider enemySword = sword.GetComponent<Collider>();
         // The animator enters Attack only after the frame its trigger is set, so the sword follows its state here.
         enemySword.enabled = enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Attack");
-        Vector3 sqrDistance;
+        Vector3 toPlayer;
 
-        // This is the full offset, not a squared distance; its magnitude is the real distance.
-        sqrDistance = player.position - transform.position;
-        float distance = sqrDistance.magnitude;
+        toPlayer = player.position - transform.position;
+        float distance = toPlayer.magnitude;
         LookAtPlayer();
 
         // The enemy stops moving once inside pursuit distance, which is also its attack range.
         if (distance > pursuitDistance)
         {
-            transform.position += sqrDistance.normalized * (speed * Time.deltaTime);
+            transform.position += toPlayer.normalized * (speed * Time.deltaTime);
         }
 
         enemyAnim.SetFloat("Speed", 1);
