@@ -18,7 +18,6 @@ public class PlayerCombat : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Collider swordCollider = sword.GetComponent<Collider>();
         if (Time.time >= nextAttackTime)
         {
             if (Input.GetMouseButtonDown(0))
@@ -34,8 +33,6 @@ public class PlayerCombat : MonoBehaviour
 
     void Attack()
     {
-        Collider swordCollider = sword.GetComponent<Collider>();
-
          animator.SetTrigger("Attack");
         // Each attack cycles the blend value 0 to 0.5 to 1 and back to 0, choosing the next swing
         // animation.
